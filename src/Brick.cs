@@ -22,7 +22,7 @@ public class Brick : MonoBehaviour
             return;
         }
         Health = h;
-        GetComponentInChildren<TextMesh>().text = Health + "";
+        GetComponentInChildren<TextMesh>(true).text = Health + "";
         SetColor(h);
     }
 

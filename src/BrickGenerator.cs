@@ -74,9 +74,9 @@ public class BrickGenerator : MonoBehaviour
         int t = 0;
         int h1 = 0;
         int h2 = 0;
-        // Loops at least TotalItemsInRows times and until one pair of distinct slots is found; the
-        // last pair drawn is kept as the two gaps.
-        while (count < 1 || t < TotalItemsInRows)
+        // Loops at least TotalItemsInRows times and until the last pair drawn, kept as the two gaps,
+        // is of distinct slots.
+        while (count < 1 || t < TotalItemsInRows || h1 == h2)
         {
             h1 = UnityEngine.Random.Range(0, TotalItemsInRows);
             h2 = UnityEngine.Random.Range(0, TotalItemsInRows);

@@ -131,8 +131,10 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 
-        public T GetComponentInChildren<T>() where T : Component =>
-            GetComponent<T>() ?? transform.children.Select(c => c.GetComponentInChildren<T>()).FirstOrDefault(c => c != null);
+        // As in the engine, only on active objects unless asked; a prefab's own parent isn't checked.
+        public T GetComponentInChildren<T>(bool includeInactive = false) where T : Component =>
+            !includeInactive && !gameObject.activeSelf ? null : GetComponent<T>()
+                ?? transform.children.Select(c => c.GetComponentInChildren<T>(includeInactive)).FirstOrDefault(c => c != null);
 
         internal Component CopyTo(GameObject g)
         {

@@ -45,7 +45,7 @@ namespace GameScripts
             else
             {
                 fromContinue = true;
-                onceContinued = true;
+                onceContinued = false;
             }
             Instance = this;
             Score = 0;
