@@ -22,7 +22,7 @@ public class BrickGenerator : MonoBehaviour
     private int _rowHealth;
     private float _rowZPos;
     private bool rowFull;
-    private float _screenWidht;
+    private float _screenWidth;
     private float _screenHeight;
     private float _blockSize = 0;
     private float _startPointX = 0;
@@ -38,11 +38,11 @@ public class BrickGenerator : MonoBehaviour
     {
         var topRightCorner = Camera.main.ScreenToWorldPoint(new Vector2(Screen.width, Screen.height));
 
-        _screenWidht = topRightCorner.x * 2;
+        _screenWidth = topRightCorner.x * 2;
         _screenHeight = topRightCorner.y * 2;
 
         // With six items per row and a 12-unit-wide view, each block is 2 units wide and deep.
-        _blockSize = _screenWidht / TotalItemsInRows;
+        _blockSize = _screenWidth / TotalItemsInRows;
         firstBlock = true;
         for (int i = 0; i < InitialTotalRows; i++)
         {
@@ -53,7 +53,7 @@ public class BrickGenerator : MonoBehaviour
 
     public void CreateRow()
     {
-        _startPointX = -_screenWidht / 2 + _blockSize / 2;
+        _startPointX = -_screenWidth / 2 + _blockSize / 2;
 
         if (firstBlock)
         {
@@ -86,30 +86,30 @@ public class BrickGenerator : MonoBehaviour
             }
             t++;
         }
-        bool once = false;
-        bool dangerMode = false, somet=false;
+        bool emptyRow = false;
+        bool dangerMode = false, tenHealthRow=false;
         int randomPlayerPos = UnityEngine.Random.Range(0, TotalItemsInRows);
         // About one row in eight is empty: the loop below skips every brick but the row object is
         // still created.
         if (UnityEngine.Random.Range(0, 8) == 2)
         {
-            once = true;
+            emptyRow = true;
         }
         else if (UnityEngine.Random.Range(0, 7) == 2 && GameScripts.GameController.GetInstance().Score>5)
         {
-            somet = true;
+            tenHealthRow = true;
         }
         else if (UnityEngine.Random.Range(0, 5) == 2 && GameScripts.GameController.GetInstance().Score > 10)
         {
             dangerMode = true;
         }
 
-        int somCount = 0;
+        int tenHealthCount = 0;
         _row = Instantiate(BrickRow, new Vector3(0, 0, _rowZPos), Quaternion.identity);
         for (int i = 0; i < TotalItemsInRows; i++)
         {   
 
-            if (once)
+            if (emptyRow)
             {
                 continue;
             }
@@ -136,15 +136,15 @@ public class BrickGenerator : MonoBehaviour
                     // empty.
                     i = TotalItemsInRows;
                 }
-                else if (somet)
+                else if (tenHealthRow)
                 {
                     brick.GetComponent<Brick>().SetHealth(10);
-                    if (somCount > 0)
+                    if (tenHealthCount > 0)
                     {
                         // Set on the second 10-health brick, so a special row holds at most two.
                         i = TotalItemsInRows;
                     }
-                    somCount++;
+                    tenHealthCount++;
                 }
                 else
                 {
