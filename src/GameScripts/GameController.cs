@@ -7,10 +7,6 @@ namespace GameScripts
     public class ForeverRunning : MonoBehaviour
     {
 
-        public ForeverRunning()
-        {
-        }
-
         void Start()
         {
         }
